@@ -13,7 +13,7 @@ namespace Odb2Gbr.Model
 
         //存放libpath
         public const string LibraryFile = "D:\\EZCAM\\dallerel\\iolib_odb2gbr\\1.1\\ezcam_IOlib_odb2gbr64.dll";
-        public static string LibraryPath = "D:\\EZCAM\\dallerel\\iolib_odb2gbr\\";
+        public static string LibraryPath = Properties.Settings.Default.LibraryPath;
 
         private int init;
         //jobinfopath地址
@@ -187,7 +187,7 @@ namespace Odb2Gbr.Model
         /// </summary>
         public void Init()
         {
-            OutputPath = "D:\\output";
+            OutputPath = Properties.Settings.Default.OutputPath;
             if (initStatus != 0)
             {
                 init = EzCam_Init(LibraryPath,
@@ -207,7 +207,7 @@ namespace Odb2Gbr.Model
         /// <param name="foldPath"></param>
         public void SetOdbPath(string foldPath)
         {
-            var pathList = foldPath.Split('\\');
+            var pathList = foldPath.Split(Path.DirectorySeparatorChar);
             OdbPath = foldPath;
             OdbFileName = string.Join("\\", pathList.Skip(pathList.Length-1).ToArray());
             try
@@ -232,8 +232,8 @@ namespace Odb2Gbr.Model
             Stopwatch sw = new Stopwatch();
             sw.Start();
             int status = -99;
-            jobInfoPath = OutputPath + "\\" + OdbFileName + "\\" + OdbFileName + "_info.txt";
-            string OutputPath_custom = string.Format("{0}\\{1}", OutputPath, OdbFileName);
+            jobInfoPath = Path.Combine(OutputPath, OdbFileName, OdbFileName + "_info.txt");
+            string OutputPath_custom = Path.Combine(OutputPath, OdbFileName);
             if (!Directory.Exists(OutputPath))
             {
                 Directory.CreateDirectory(OutputPath);
@@ -352,7 +352,7 @@ namespace Odb2Gbr.Model
 
                 foreach (var item in SelectedLayerNames)
                 {
-                    string GbrOutputPath = String.Format("{0}\\{1}\\{2}.gbr", OutputPath, OdbFileName, item);
+                    string GbrOutputPath = Path.Combine(OutputPath, OdbFileName, item + ".gbr");
                     singleT.Reset();
                     singleT.Start();
                     gbrstatus = EzCam_OutputGbr(CurrentStep, CurrentStep.Length,
@@ -390,7 +390,7 @@ namespace Odb2Gbr.Model
             {
                 Process p = new Process();
                 p.StartInfo.UseShellExecute = false;
-                p.StartInfo.FileName = Odb2GbrModel.LibraryPath + "1.1\\ezServerd.exe";
+                p.StartInfo.FileName = Path.Combine(Odb2GbrModel.LibraryPath, "1.1", "ezServerd.exe");
                 p.StartInfo.CreateNoWindow = true;
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
                 p.StartInfo.RedirectStandardOutput = false;

@@ -12,5 +12,23 @@ namespace Odb2Gbr.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("D:\\EZCAM\\dallerel\\iolib_odb2gbr\\")]
+        public string LibraryPath {
+            get {
+                return ((string)(this["LibraryPath"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("D:\\output")]
+        public string OutputPath {
+            get {
+                return ((string)(this["OutputPath"]));
+            }
+        }
     }
 }
