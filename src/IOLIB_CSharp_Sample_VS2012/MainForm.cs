@@ -66,7 +66,7 @@ namespace Odb2Gbr
 
         private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            model.OdbToGerber(sender);
+            e.Result = model.OdbToGerber(sender);
         }
 
         private void backgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -77,7 +77,18 @@ namespace Odb2Gbr
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnConvert.Enabled = true;
-            lblStatus.Text = "輸出完成,位置:" + model.OutputPath;
+            if (e.Error != null)
+            {
+                lblStatus.Text = "輸出料號出錯:" + e.Error.Message;
+            }
+            else if ((int)e.Result != 0)
+            {
+                lblStatus.Text = "輸出料號出錯,狀態碼:" + e.Result;
+            }
+            else
+            {
+                lblStatus.Text = "輸出完成,位置:" + model.OutputPath;
+            }
         }
     }
 }

@@ -89,6 +89,7 @@ namespace Odb2Gbr.Tests
             var notJob = Initialised();
             string folder = Path.Combine(root, "notjob");
             Directory.CreateDirectory(folder);
+            notJob.SetOdbPath(MakeJob(Path.Combine("old", "notjob")));
             notJob.SetOdbPath(folder);
             Assert.Null(notJob.Steps);
             Assert.Null(notJob.LayerNames);
@@ -106,7 +107,7 @@ namespace Odb2Gbr.Tests
             var worker = new BackgroundWorker { WorkerReportsProgress = true };
             worker.ProgressChanged += (s, e) => progress.Add(e.ProgressPercentage);
 
-            model.OdbToGerber(worker);
+            Assert.Equal(0, model.OdbToGerber(worker));
 
             Assert.Equal(new[] { 0, 1 }, progress);
             foreach (var layer in new[] { "top", "bottom" })
@@ -128,7 +129,7 @@ namespace Odb2Gbr.Tests
             model.SelectedLayerNames.Add("gnd");
             model.SelectedLayerNames.Add("top");
 
-            model.OdbToGerber(new BackgroundWorker { WorkerReportsProgress = true });
+            Assert.NotEqual(0, model.OdbToGerber(new BackgroundWorker { WorkerReportsProgress = true }));
 
             Assert.Equal(new[] { "gnd", "top" }, model.SelectedLayerNames);
             Assert.False(File.Exists(Path.Combine(root, "output", "demo", "gnd.gbr")));

@@ -261,6 +261,9 @@ namespace Odb2Gbr.Model
                 if (status != 0)
                 {
                     Console.WriteLine("料號不存在");
+                    Steps = null;
+                    LayerNames = null;
+                    return;
                 }
 
                 Console.WriteLine("料号载入完成,抓到料号资讯");
@@ -338,7 +341,8 @@ namespace Odb2Gbr.Model
         /// 轉換
         /// </summary>
         /// <param name="sender"></param>
-        public void OdbToGerber(Object sender)
+        /// <returns>第一個出錯Layer的狀態碼,全部成功為0</returns>
+        public int OdbToGerber(Object sender)
         {
             int gbrstatus = -99;
             Stopwatch totalSt = new Stopwatch();
@@ -355,12 +359,16 @@ namespace Odb2Gbr.Model
                     string GbrOutputPath = Path.Combine(OutputPath, OdbFileName, item + ".gbr");
                     singleT.Reset();
                     singleT.Start();
-                    gbrstatus = EzCam_OutputGbr(CurrentStep, CurrentStep.Length,
+                    int status = EzCam_OutputGbr(CurrentStep, CurrentStep.Length,
                                                 item, item.Length, GbrOutputPath, GbrOutputPath.Length,
                                                 IOLIB_UNITS_INCH(), 2, 6, IOLIB_ZEROES_LEADING(),
                                                 IOLIB_COORD_ABS(), IOLIB_SURF_CONTOUR(),
                                                 0.0001, 24.5, 0.0, 0.0, 0, 0, 0.0,
                                                 1.0, 1.0, 1.0, 1.0, 0);
+                    if (layerIDX == 0 || gbrstatus == 0)
+                    {
+                        gbrstatus = status;
+                    }
 
                     singleT.Stop();
                     Console.WriteLine("单层用时:" + singleT.ElapsedMilliseconds);
@@ -382,6 +390,7 @@ namespace Odb2Gbr.Model
             {
                 Console.WriteLine("輸出料號出錯");
             }
+            return gbrstatus;
         }
 
         public static void StartService()
