@@ -380,6 +380,10 @@ namespace Odb2Gbr.Model
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                if (gbrstatus == 0)
+                {
+                    gbrstatus = -99;
+                }
             }
             
             Console.WriteLine("輸出gbr結果狀態碼:" + gbrstatus);
