@@ -15,7 +15,6 @@ namespace Odb2Gbr.Model
         public const string LibraryFile = "D:\\EZCAM\\dallerel\\iolib_odb2gbr\\1.1\\ezcam_IOlib_odb2gbr64.dll";
         public static string LibraryPath = Properties.Settings.Default.LibraryPath;
 
-        private int init;
         //jobinfopath地址
         private string jobInfoPath;
 
@@ -190,10 +189,8 @@ namespace Odb2Gbr.Model
             OutputPath = Properties.Settings.Default.OutputPath;
             if (initStatus != 0)
             {
-                init = EzCam_Init(LibraryPath,
-                                  LibraryPath.Length);
-
-                 initStatus = init;
+                initStatus = EzCam_Init(LibraryPath,
+                                        LibraryPath.Length);
 
               
             }
