@@ -299,7 +299,6 @@ namespace Odb2Gbr.Model
         {
             List<string> list = new List<string>();
             var readStatus = "";
-            var targetName = "";
             foreach (var item in File.ReadAllLines(filepath))
             {
                 if (item == "STEP {")
@@ -314,8 +313,7 @@ namespace Odb2Gbr.Model
                 {
                     if (item.Trim().Length > 5 && item.Trim().Substring(0, 5) == "NAME=" && (readStatus == "stepstart"))
                     {
-                        targetName = item.Trim();
-                        list.Add(targetName.Replace("NAME=", ""));
+                        list.Add(item.Trim().Replace("NAME=", ""));
 
                     }
                 }
@@ -323,8 +321,7 @@ namespace Odb2Gbr.Model
                 {
                     if (item.Trim().Length > 5 && item.Trim().Substring(0, 5) == "NAME=" && (readStatus == "layerstart"))
                     {
-                        targetName = item.Trim();
-                        list.Add(targetName.Replace("NAME=", ""));
+                        list.Add(item.Trim().Replace("NAME=", ""));
 
                     }
 
