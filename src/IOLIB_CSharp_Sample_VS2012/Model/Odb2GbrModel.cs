@@ -206,7 +206,7 @@ namespace Odb2Gbr.Model
         {
             var pathList = foldPath.Split(Path.DirectorySeparatorChar);
             OdbPath = foldPath;
-            OdbFileName = string.Join("\\", pathList.Skip(pathList.Length-1).ToArray());
+            OdbFileName = pathList.Last();
             try
             {
                 if (OdbFileName.Length > 2)
